@@ -311,7 +311,6 @@ public class CharCtrl : MonoBehaviour
 			if (GlobalData.CurCharPos < GlobalData.MoveDist * ReviveDistCount)
 			{
 				GlobalData.FinalGameOverBool = true;
-				StartCoroutine("ReviveCheckGo");
 			}
 		}
 

@@ -106,6 +106,8 @@ public class GimmickMoveCtrl : MonoBehaviour
 		// Jumps five platforms ahead, which assumes five gimmick slots in the row.
 		transform.localPosition = new Vector3(gameObject.transform.localPosition.x + (5 * _MoveDist), 0, 0);
 		NextDist = (int)Mathf.Round(transform.localPosition.x);
+		// The platform comes back untouched, so landing on it counts on the progress bar again.
+		gameObject.GetComponentInChildren<GroundCollCheck>().RestGroundColl();
 		GimmickBoxSet();
 	}
 

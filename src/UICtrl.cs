@@ -53,6 +53,7 @@ public class UICtrl : Singleton<UICtrl>
 
         TestWinClose();
         StartSet();
+        TapjoyEvent.Init();
         ADxEvent.Instance.LoadBanner();
         ADxEvent.Instance.ShowBanner(true);
         ADxEvent.Instance.LoadInterstitial();
@@ -113,6 +114,7 @@ public class UICtrl : Singleton<UICtrl>
     {
         // Restores normal time in case an earlier screen left the game slowed or paused.
         Time.timeScale = 1;
+        TapjoyEvent.TapToStart();
         SettingWinA.SetActive(false);
         GimmickCtrl.SetActive(true);
         ScoreCtrl.Instance.StageProgressBarAnimSet(0);
@@ -222,16 +224,16 @@ public class UICtrl : Singleton<UICtrl>
             float FillNum = ReviveCount / ReviveCheckTime;
             ReviveFill.fillAmount = FillNum;
 
-            // Once the fill is full the revive offer expires: the result screen is shown and
-            // FinalGameOverBool is set, so this block stops running on later frames.
+            // Once the fill is full the revive offer expires: FinalGameOverBool is set before
+            // GameOverWinGo clears both flags for the next run, and the result screen is shown.
             if (FillNum >= 1)
             {
                 FillNum = 1;
                 ReviveWin.SetActive(false);
                 ResultWinB.SetActive(true);
-                GameOverWinGo();
-
                 GlobalData.FinalGameOverBool = true;
+
+                GameOverWinGo();
             }
         }
     }
