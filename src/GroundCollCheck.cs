@@ -197,6 +197,8 @@ public class GroundCollCheck : MonoBehaviour
         yield return new WaitForSeconds(1f);
         if (CollCheck)
         {
+            // Frees the position RestGroundColl froze, so the platform can move down.
+            Rb.constraints = RigidbodyConstraints.FreezeRotation;
             Rb.velocity = new Vector3(0, Speed, 0);
         }
     }

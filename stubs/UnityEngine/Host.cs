@@ -128,9 +128,10 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Moves every body by its velocity, gravity added where useGravity; checks each gravity body's
-		/// colliders against the others as boxes touching within 0.01, sends the enter messages of new
-		/// contacts and sets a body that comes down on a solid box to rest on its top.
+		/// Moves every body by its velocity (not one with all constraints frozen), gravity added where
+		/// useGravity; checks each gravity body's colliders against the others as boxes touching within
+		/// 0.01, sends the enter messages of new contacts and sets a body that comes down on a solid box
+		/// to rest on its top.
 		/// </summary>
 		static void Physics()
 		{
@@ -140,7 +141,8 @@ namespace UnityEngine
 			{
 				if (body.useGravity)
 					body.velocity.y -= 9.81f * Time.deltaTime;
-				body.transform.position += body.velocity * Time.deltaTime;
+				if (body.constraints != RigidbodyConstraints.FreezeAll)
+					body.transform.position += body.velocity * Time.deltaTime;
 			}
 
 			HashSet<(BoxCollider, BoxCollider)> touching = new HashSet<(BoxCollider, BoxCollider)>();
