@@ -288,7 +288,7 @@ public class GimmickMoveCtrl : MonoBehaviour
 		int CurPointReplayNum = Random.Range(0, CurPoint_Per);
 		if (CurPointReplayNum >= 3)
 		{
-			PontRingGo();
+			PointRingGo();
 		}
 
 		if(StageLv >= 1)
@@ -308,7 +308,7 @@ public class GimmickMoveCtrl : MonoBehaviour
 						// start ground; closer slots get a point ring instead.
 						if (NextDist + (_MoveDist * 7) > GlobalData.StartGroundPosX)
 						{
-							PontRingGo();
+							PointRingGo();
 						}
 						if (NextDist + (_MoveDist * 7) <= GlobalData.StartGroundPosX)
 						{
@@ -320,7 +320,7 @@ public class GimmickMoveCtrl : MonoBehaviour
 		}
 	}
 
-	void PontRingGo()
+	void PointRingGo()
 	{
 		PointRing.SetActive(true);
 

@@ -14,7 +14,7 @@ public class GroundCollCheck : MonoBehaviour
     public bool MoveHGround;
     public bool MoveVGround;
     public GameObject Ground;
-    Animator Ground_BoucingAnim;
+    Animator Ground_BouncingAnim;
     Rigidbody Rb;
     Animator _GroundAnim;
     public Transform PlayerPos;
@@ -37,7 +37,7 @@ public class GroundCollCheck : MonoBehaviour
     void Start()
     {
         Rb = this.gameObject.GetComponent<Rigidbody>();
-        Ground_BoucingAnim = Ground.GetComponent<Animator>();
+        Ground_BouncingAnim = Ground.GetComponent<Animator>();
         _GroundAnim = this.gameObject.GetComponent<Animator>();
     }
 
@@ -67,8 +67,8 @@ public class GroundCollCheck : MonoBehaviour
 
     public void RestGroundAnim()
     {
-        Ground_BoucingAnim = Ground.GetComponent<Animator>();
-        Ground_BoucingAnim.SetTrigger("Start");
+        Ground_BouncingAnim = Ground.GetComponent<Animator>();
+        Ground_BouncingAnim.SetTrigger("Start");
     }
     void Update()
     {
@@ -139,7 +139,7 @@ public class GroundCollCheck : MonoBehaviour
     void OnTriggerEnter(Collider coll)
     {
         if (coll.gameObject.tag == "PlayerDist"){
-            Ground_BoucingAnim.SetTrigger("Set");
+            Ground_BouncingAnim.SetTrigger("Set");
         }
     }
 
@@ -147,7 +147,7 @@ public class GroundCollCheck : MonoBehaviour
     {
         if (collision.gameObject.tag == "Player")
         {
-            Ground_BoucingAnim.SetTrigger("Landing"); 
+            Ground_BouncingAnim.SetTrigger("Landing"); 
 
             ScoreCtrlAddCtrl.Instance.StepTimeGet();
         }
