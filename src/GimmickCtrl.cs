@@ -32,8 +32,7 @@ public class GimmickCtrl : MonoBehaviour
 			// Inactive slots are skipped; their animator would not play.
 			if(GimmickProp[i].activeSelf)
 			{
-				GimmickMoveCtrl GimmickMoveCtrlValue = GimmickProp[i].GetComponent<GimmickMoveCtrl>();
-				GimmickMoveCtrlValue.PlayRandomNormalizedTimeAnimation();
+				GimmickProp[i].GetComponent<GimmickMoveCtrl>().PlayRandomNormalizedTimeAnimation();
 			}
 		}
 	}

@@ -74,8 +74,7 @@ public class GroundCollCheck : MonoBehaviour
     {
         // Clamps the platform at y = -3 so a sinking platform stops there instead of falling
         // forever.
-        float _Sub = this.gameObject.transform.position.y;
-        if (_Sub <= -3f)
+        if (this.gameObject.transform.position.y <= -3f)
         {
             this.gameObject.transform.position = new Vector3(this.gameObject.transform.position.x, -3f, this.gameObject.transform.position.z);
         }        

@@ -307,18 +307,10 @@ public class UICtrl : Singleton<UICtrl>
         ScoreCtrl.Instance.StageProgressBarAnimSet(1);
         ScoreCtrl.Instance.TotalScoreCheck();
 
-        if (GlobalData.FirstGameOverBool && GlobalData.FinalGameOverBool)
-        {
-        }
-
         // Both game over flags are cleared here, so every path that ends a run leaves them reset
         // for the next run.
         GlobalData.FirstGameOverBool = false;
         GlobalData.FinalGameOverBool = false;
-        int bestScore = PlayerPrefs.GetInt("BestScore");
-        int StageLv = PlayerPrefs.GetInt("StageLv");
-        int totalScore = PlayerPrefs.GetInt("TotalScore");
-        int playDayTime = PlayerPrefs.GetInt("PlayDayTime");
 
         // Counted per game over; PlayInterstitial reads it to show an ad on every third death.
         GlobalData.dieCount++;
@@ -393,7 +385,7 @@ public class UICtrl : Singleton<UICtrl>
     public void PopUpWinOpen(string _Message)
     {
         PopUpWin.SetActive(true);
-        popUpTxt.text = _Message.ToString();
+        popUpTxt.text = _Message;
     }
 
     public void PopUpWinClose()
@@ -415,7 +407,6 @@ public class UICtrl : Singleton<UICtrl>
     {
         Debug.LogFormat("UICtrl.IsPlayInterstitial() - dieCount: {0}", GlobalData.dieCount);
         
-        int stageLv = PlayerPrefs.GetInt("StageLv");
         // Shows an interstitial only when dieCount is a multiple of 3, including 0 before any
         // death has been counted; the return value tells whether one was shown.
         if (GlobalData.dieCount % 3 == 0)
